@@ -11,11 +11,11 @@ public class Getad {
   /// </summary>
   public void DownAd() {
     System.Net.HttpWebRequest Myrq=(System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create(StrUrl);
+    System.IO.FileStream MyFileStream=null;
     try {
-      System.IO.FileStream MyFileStream;
       Int64 local_File=Myrq.GetResponse().ContentLength;
       lDownloadFile=local_File;
-      System.IO.Stream MyStream=Myrq.GetResponse().GetResponseStream();
+      using System.IO.Stream MyStream=Myrq.GetResponse().GetResponseStream();
       // A response whose length is zero or unknown (ContentLength -1) never creates or replaces
       // the file.
       if(lDownloadFile>(Int64)0) {
@@ -41,6 +41,8 @@ public class Getad {
       }
     }
     catch {
+      if(MyFileStream!=null) MyFileStream.Close();
+      throw;
     }
   }
 }

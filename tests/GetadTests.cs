@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using Xunit;
 public class GetadTests {
   // Serves one response on 127.0.0.1 and runs DownAd() on it.
-  static getad.Getad Run(string file, int status, byte[] body) {
+  static getad.Getad Run(string file, int status, byte[] body, int cut = 0) {
     string url = "http://127.0.0.1:" + new Random().Next(20000, 60000) + "/";
     var listener = new HttpListener();
     listener.Prefixes.Add(url);
@@ -13,8 +13,9 @@ public class GetadTests {
     var serve = Task.Run(() => {
       var res = listener.GetContext().Response;
       res.StatusCode = status;
-      res.ContentLength64 = body.Length;
-      res.Close(body, false);
+      res.ContentLength64 = body.Length + cut;
+      res.OutputStream.Write(body);
+      if (cut == 0) res.Close(); else res.Abort();
     });
     var g = new getad.Getad { StrUrl = url, StrFileName = file };
     g.DownAd();
@@ -41,7 +42,14 @@ public class GetadTests {
     Run(file, 200, new byte[0]);
     Assert.False(File.Exists(file));
     File.WriteAllText(file, "keep");
-    Run(file, 404, new byte[1]);
+    Assert.Throws<WebException>(() => Run(file, 404, new byte[1]));
     Assert.Equal("keep", File.ReadAllText(file));
+  }
+
+  [Fact]
+  public void BrokenDownloadThrowsAndKeepsWhatArrived() {
+    string file = Path.GetRandomFileName();
+    Assert.ThrowsAny<IOException>(() => Run(file, 200, new byte[600], 100));
+    Assert.Equal(600, new FileInfo(file).Length);
   }
 }
