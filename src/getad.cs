@@ -13,8 +13,7 @@ public class Getad {
     System.Net.HttpWebRequest Myrq=(System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create(StrUrl);
     System.IO.FileStream MyFileStream=null;
     try {
-      Int64 local_File=Myrq.GetResponse().ContentLength;
-      lDownloadFile=local_File;
+      lDownloadFile=Myrq.GetResponse().ContentLength;
       using System.IO.Stream MyStream=Myrq.GetResponse().GetResponseStream();
       // A response whose length is zero or unknown (ContentLength -1) never creates or replaces
       // the file.
